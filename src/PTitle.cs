@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour of its own beyond the GuiALRORIO base.
+/// </summary>
+public class PTitle : GuiALRORIO<PTitle> {}
