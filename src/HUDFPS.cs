@@ -18,9 +18,9 @@ public class HUDFPS : MonoBehaviour
     {
         _timeleft -= Time.deltaTime;
         // Sums the per-frame rate, so the shown value is a mean of frame rates. For example, 15
-        // frames at 1/30 s give 450 / 15 = 30. With timeScale 0 each frame adds 0, so a paused
-        // game shows 0 FPS.
-        _accum += Time.timeScale/Time.deltaTime;
+        // frames at 1/30 s give 450 / 15 = 30. A paused frame (timeScale 0, so deltaTime 0) adds 0
+        // rather than 0/0.
+        _accum += Time.deltaTime > 0 ? Time.timeScale/Time.deltaTime : 0;
         ++_frames;
     
         // Interval ended - update GUI text and start new interval
