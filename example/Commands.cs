@@ -89,7 +89,7 @@ public static class Commands
     }
 
     /// <summary>
-    /// Each visible panel with its active labels, inputs and sliders; what OnGUI drew; the sounds
+    /// Each visible panel with its active labels, inputs, textures and sliders; what OnGUI drew; the sounds
     /// played since the last screen; and, while a camera is on, each enabled renderer.
     /// </summary>
     public static string Screen()
@@ -104,6 +104,8 @@ public static class Commands
                     s.AppendLine("  " + label.name + ": " + label.text + (label.color.Equals(Color.white) ? "" : " " + ExtensionMethods.Hex(label.color)));
                 else if (c is UIInput input)
                     s.AppendLine("  " + input.name + " (input): " + input.value);
+                else if (c is UITexture texture && texture.enabled)
+                    s.AppendLine("  " + texture.name + " (texture): " + texture.width + "x" + texture.height);
                 else if (c is UISlider slider)
                     s.AppendLine("  " + slider.name + " (slider): " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
             }

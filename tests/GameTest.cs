@@ -24,6 +24,8 @@ public abstract class GameTest : IDisposable
         Engine.Reset();
         Scene.Build();
         Engine.Run(0.4f);
+        // After GameManager's own seed: the same hints, places and power-ups every run.
+        UnityEngine.Random.seed = 7;
     }
 
     protected string Do(params string[] commands)
@@ -37,6 +39,11 @@ public abstract class GameTest : IDisposable
     protected string StartRound(string mode = "TimeTrial")
     {
         return Do("wait 3", "click PMenu Play", "click PGameModeSelection " + mode, "click PTutorial GotIt", "click PCarCustomization Drive", "wait 3");
+    }
+
+    protected static string Text(string label)
+    {
+        return GameObject.Find(label).GetComponent<UILabel>().text;
     }
 
     /// <summary>

@@ -164,12 +164,12 @@ public class JobTests : GameTest
     {
         StartRound();
         Assert.Contains("_hintLabel:", Commands.Screen());
-        string hint = PHints.I.GetComponentInChildren<UILabel>().text;
+        string hint = Text("_hintLabel");
         PHints.I.ShowHintCollision();
-        Assert.Equal(hint, PHints.I.GetComponentInChildren<UILabel>().text);
+        Assert.Equal(hint, Text("_hintLabel"));
         Assert.DoesNotContain("[PHints]", Do("wait 3.5"));
         Assert.Contains(Enumerable.Range(0, 16).Select(i => Do("wait 0.5")), screen => screen.Contains("[PHints]"));
-        Assert.DoesNotContain("#N#", PHints.I.GetComponentInChildren<UILabel>().text);
+        Assert.DoesNotContain("#N#", Text("_hintLabel"));
     }
 
     [Fact]
@@ -198,7 +198,7 @@ public class JobTests : GameTest
         string screen = Do("wait 0.1", "key P", "click PPauseMenu Quit");
         Assert.Contains("GA event: Rounds Completed", screen);
         Assert.Contains("park [00FF00]1[FFFFFF] times", screen);
-        Assert.NotEqual("1000.00", PPostRound.I.GetComponentsInChildren<UILabel>().First(l => l.name == "_postGameLabel").text);
+        Assert.NotEqual("1000.00", Text("_postGameLabel"));
         Assert.Contains("_postGameLabel: 1000.00", Do("wait 20"));
         Assert.Contains("Invalid input", Do("type _scoreInput Al ice", "click PPostRound Submit"));
         screen = Do("type _scoreInput Alice", "click PPostRound Submit");
@@ -222,7 +222,7 @@ public class JobTests : GameTest
         Engine.Reset();
         Scene.Build();
         Do("wait 3");
-        Assert.Equal("Thanks for rating", PRateUs.I.GetComponentInChildren<UILabel>().text);
+        Assert.Equal("Thanks for rating", Text("_rateMeLabel"));
         bool done = false;
         GameManager.I.ShowRateUsScreen(() => done = true);
         Assert.True(done);
