@@ -25,7 +25,7 @@ public static class Commands
             if (!Do(words))
                 return;
         }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
+        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is NullReferenceException)
         {
             Console.WriteLine("Bad command: " + line);
             return;
@@ -35,6 +35,11 @@ public static class Commands
 
     static bool Do(string[] words)
     {
+        if (!"wait key tilt click press release type slide".Split(' ').Contains(words[0]))
+        {
+            Console.WriteLine("Unknown command: " + words[0]);
+            return false;
+        }
         if (words[0] == "wait")
         {
             Engine.Run(Number(words[1]));
@@ -55,7 +60,7 @@ public static class Commands
             return true;
         }
         GameObject target = GameObject.Find(words[1]);
-        if (target == null && "click press release type slide".Split(' ').Contains(words[0]))
+        if (target == null)
         {
             Console.WriteLine("Unknown object: " + words[1]);
             return false;
@@ -75,9 +80,6 @@ public static class Commands
             case "slide":
                 target.GetComponent<UISlider>().value = Number(words[2]);
                 break;
-            default:
-                Console.WriteLine("Unknown command: " + words[0]);
-                return false;
         }
         Engine.Run(SETTLE);
         return true;
@@ -90,7 +92,7 @@ public static class Commands
 
     /// <summary>
     /// Each visible panel with its active labels, inputs, textures and sliders; what OnGUI drew; the sounds
-    /// played since the last screen; and, while a camera is on, each enabled renderer.
+    /// played since the last screen; and, while a camera is on, where it is and each enabled renderer.
     /// </summary>
     public static string Screen()
     {
@@ -115,8 +117,9 @@ public static class Commands
         if (AudioSource.Played.Count > 0)
             s.AppendLine("Sounds: " + string.Join(", ", AudioSource.Played.GroupBy(n => n).Select(g => g.Key + " x" + g.Count())));
         AudioSource.Played.Clear();
-        if (Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().Any(c => c.enabled))
-            foreach (Renderer r in Object.FindObjectsOfType(typeof(Renderer)).Cast<Renderer>().Where(r => r.enabled))
+        Camera camera = Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled);
+        if (camera != null)
+            foreach (Behaviour r in Object.FindObjectsOfType(typeof(Renderer)).Cast<Behaviour>().Where(r => r.enabled).Prepend(camera))
             {
                 Vector3 f = r.transform.forward;
                 float heading = (Mathf.Rad2Deg * (float)Math.Atan2(f.x, f.z) + 360) % 360;
