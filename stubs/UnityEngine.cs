@@ -52,12 +52,13 @@ namespace UnityEngine
             Objects.Clear();
             Routines.Clear();
             Touching.Clear();
-            Time.time = Time.unscaledTime = 0;
+            Time.time = 0;
             Time.timeScale = 1;
             Time.frameCount = 0;
             Application.targetFrameRate = -1;
             Screen.Reset();
             Input.acceleration = Vector3.zero;
+            AudioSource.Played.Clear();
             AudioListener.volume = 1;
         }
 
@@ -69,7 +70,6 @@ namespace UnityEngine
             float step = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30);
             Time.unscaledDeltaTime = step;
             Time.deltaTime = step * Time.timeScale;
-            Time.unscaledTime += step;
             Time.time += Time.deltaTime;
             Time.frameCount++;
             foreach (MonoBehaviour mb in Live<MonoBehaviour>().Where(mb => !mb.Started))
@@ -137,8 +137,8 @@ namespace UnityEngine
                     continue;
                 }
                 Vector3 relative = Velocity(a) - Velocity(b);
-                a.gameObject.SendMessage("OnCollisionEnter", new Collision(b, relative), false);
-                b.gameObject.SendMessage("OnCollisionEnter", new Collision(a, relative), false);
+                a.gameObject.SendMessage("OnCollisionEnter", new Collision(relative), false);
+                b.gameObject.SendMessage("OnCollisionEnter", new Collision(relative), false);
             }
             Touching.Clear();
             Touching.UnionWith(now);
@@ -534,7 +534,6 @@ namespace UnityEngine
         public Transform GetChild(int index) { return Children[index]; }
 
         public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
-        public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; } }
         public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
         public Vector3 localEulerAngles { set { _localRotation = Quaternion.Euler(value.x, value.y, value.z); } }
 
@@ -595,14 +594,8 @@ namespace UnityEngine
 
     public class Collision
     {
-        internal Collision(Collider other, Vector3 relative)
-        {
-            collider = other;
-            relativeVelocity = relative;
-        }
+        internal Collision(Vector3 relative) { relativeVelocity = relative; }
 
-        public Collider collider { get; private set; }
-        public GameObject gameObject { get { return collider.gameObject; } }
         public Vector3 relativeVelocity { get; private set; }
     }
 
@@ -625,11 +618,11 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time, deltaTime, unscaledTime, unscaledDeltaTime, timeScale = 1;
+        public static float time, deltaTime, unscaledDeltaTime, timeScale = 1;
         public static int frameCount;
     }
 
-    public enum KeyCode { None, Return, Escape, Space, P }
+    public enum KeyCode { Escape, P }
 
     public static class Input
     {
@@ -648,7 +641,7 @@ namespace UnityEngine
         public static void Press(KeyCode key) { Down.Add(key); }
     }
 
-    public enum ScreenOrientation { Portrait, LandscapeLeft }
+    public enum ScreenOrientation { LandscapeLeft }
 
     public struct Resolution
     {
