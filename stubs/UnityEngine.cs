@@ -65,9 +65,11 @@ namespace UnityEngine
         /// <summary>
         /// One frame: Start, physics, Update, coroutines, OnGUI, then end-of-frame coroutines.
         /// </summary>
+        static int Rate { get { return Application.targetFrameRate > 0 ? Application.targetFrameRate : 30; } }
+
         public static void Frame()
         {
-            float step = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30);
+            float step = 1f / Rate;
             Time.unscaledDeltaTime = step;
             Time.deltaTime = step * Time.timeScale;
             Time.time += Time.deltaTime;
@@ -91,7 +93,7 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            for (float t = 0; t < seconds - 0.001f; t += 1f / 30)
+            for (int frames = Mathf.RoundToInt(seconds * Rate); frames > 0; frames--)
                 Frame();
         }
 
