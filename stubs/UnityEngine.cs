@@ -62,11 +62,11 @@ namespace UnityEngine
             AudioListener.volume = 1;
         }
 
+        static int Rate { get { return Application.targetFrameRate > 0 ? Application.targetFrameRate : 30; } }
+
         /// <summary>
         /// One frame: Start, physics, Update, coroutines, OnGUI, then end-of-frame coroutines.
         /// </summary>
-        static int Rate { get { return Application.targetFrameRate > 0 ? Application.targetFrameRate : 30; } }
-
         public static void Frame()
         {
             float step = 1f / Rate;
