@@ -40,7 +40,7 @@ public class InstantiateAssetBundle
 
         assetName = PRODUCT_NAME + assetName;
 
-        string url = Application.dataPath;
+        string url = "file://" + Application.dataPath;
 
         url += "/" + assetName;
         

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Fades a UIPanel's alpha and keeps the panel enabled only while alpha is above 0.
+/// Fades a UIPanel's alpha and keeps the panel enabled only while alpha is above 0 or fading in.
 /// </summary>
 public class PanelTween : Alrorio {
     const float TRANSITION_SPEED = 0.3f;
@@ -48,6 +48,8 @@ public class PanelTween : Alrorio {
         // stopped.
         _ta.from = Alpha;
         _ta.to = targetAlpha;
+        if (targetAlpha > 0)
+            _panel.enabled = true;
         // Set replaces any earlier finish handler, and the panel's enabled state is updated when
         // the tween ends.
         EventDelegate.Set(_ta.onFinished, CheckEnablePanel);
@@ -58,6 +60,7 @@ public class PanelTween : Alrorio {
         _ta = UITweener.Begin<TweenAlpha>(gameObject, time);
         _ta.from = Alpha;
         _ta.to = 1;
+        _panel.enabled = true;
         EventDelegate.Set(_ta.onFinished, CheckEnablePanel);
     }
 

@@ -739,8 +739,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Local files only, read at once: a path or a file: address. There is no network here, so any
-    /// other address ends in an error.
+    /// Local files only, read at once from a file: address; a bare path is no address. There is no
+    /// network here, so any other address ends in an error.
     /// </summary>
     public sealed class WWW
     {
@@ -750,7 +750,9 @@ namespace UnityEngine
         {
             var www = new WWW();
             string path = url.StartsWith("file://") ? url.Substring(7) : url;
-            if (url.Contains("://") && !url.StartsWith("file://"))
+            if (!url.Contains("://"))
+                www.error = "Not a URL: " + url;
+            else if (!url.StartsWith("file://"))
                 www.error = "Cannot reach " + url + ": there is no network here";
             else if (!File.Exists(path))
                 www.error = "No file at " + path;

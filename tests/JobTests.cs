@@ -282,6 +282,7 @@ public class JobTests : GameTest
         Assert.True(GuiManager.I.CanGoBack);
         Do("click PMenu Play");
         GuiManager.I.GoBack();
+        Assert.Contains("[PMenu]", Do("wait 0.1"));
         string screen = Do("wait 0.4");
         Assert.Contains("[PMenu]", screen);
         Assert.DoesNotContain("[PGameModeSelection]", screen);
