@@ -13,8 +13,7 @@ public class GameLoop : AlrorioSingleton<GameLoop>
     
     private void Update()
     {
-        GameModes modes = AlrorioSingleton<GameManager>.I.GameMode;
-        switch (modes)
+        switch (AlrorioSingleton<GameManager>.I.GameMode)
         {
             case GameModes.TimeTrial:
                 // RoundTime is kept in milliseconds, so seconds are scaled by 1000.
@@ -29,9 +28,7 @@ public class GameLoop : AlrorioSingleton<GameLoop>
                 }
                 break;
             case GameModes.FreeRoam:
-                {
-                    AlrorioSingleton<GameManager>.I.RoundTime += Time.deltaTime * 1000;
-                }
+                AlrorioSingleton<GameManager>.I.RoundTime += Time.deltaTime * 1000;
                 break;
         }
         CheckPause();
