@@ -28,8 +28,7 @@ public class HUDFPS : MonoBehaviour
         {
             // display two fractional digits (f2 format)
             _fps = (_accum / _frames);
-            var format = System.String.Format("{0:F2} FPS",_fps);
-            _text = format;
+            _text = System.String.Format("{0:F2} FPS",_fps);
             _timeleft = UpdateInterval;
             _accum = 0.0f;
             _frames = 0;
